@@ -1,0 +1,45 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Drives the game through the host, as a player typing commands would.</summary>
+public static class Play
+{
+    public static void Start() { Program.Start(); }
+
+    public static void Do(params string[] lines)
+    {
+        foreach (string line in lines) Program.Execute(line);
+    }
+
+    public static GameObject Find(string name) { return GameObject.Find(name); }
+
+    public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+    public static string Text(string name) { return Get<Text>(name).text; }
+
+    public static bool Shown(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null) return false;
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            if (t.localScale == Vector3.zero) return false;
+        }
+        return true;
+    }
+
+    public static GameDataEditor.GDEUserData User { get { return Main.Sington().GetUserData(); } }
+
+    /// <summary>From the cover to the level now chosen, in career mode.</summary>
+    public static void StartLevel(int level)
+    {
+        Start();
+        Main.Sington().GetUserData().nowlevel = level;
+        PlayerPrefs.SetInt("FristTime", 1);
+        Do("Cover OnPlayer", "wait 1", "Garage OnPlay", "wait 1");
+    }
+}
