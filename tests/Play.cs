@@ -17,6 +17,9 @@ public static class Play
 
     public static GameObject Find(string name) { return GameObject.Find(name); }
 
+    /// <summary>A child by path under an active object, found even when the child is inactive.</summary>
+    public static GameObject Child(string parent, string path) { return GameObject.Find(parent).transform.Find(path).gameObject; }
+
     public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
     public static string Text(string name) { return Get<Text>(name).text; }
