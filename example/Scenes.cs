@@ -129,7 +129,7 @@ public static class Scenes
     /// <summary>A carousel's scroller under its control, and the cell prefab it shows.</summary>
     static EnhancedScroller Scroller(MonoBehaviour control, string cellPath, out EnhancedScrollerCellView cellPrefab)
     {
-        EnhancedScroller scroller = New<EnhancedScroller>(control.name.Replace("Control", "Scroller"), control.transform);
+        EnhancedScroller scroller = New<EnhancedScroller>(control.name.Replace("ItemControl", "Control").Replace("Control", "Scroller"), control.transform);
         scroller.dataNumberMuti = 3;
         scroller.centerNumber = 2;
         cellPrefab = Resources.Load<EnhancedScrollerCellView>(cellPath);
