@@ -15,7 +15,7 @@ public class ZallalinSDK : MonoBehaviour
 
     static ZallalinSDK instance;
     public bool billingPaysForTest;
-    bool interstitialClosed, bannerClosed, houseAdClosed;
+    public bool interstitialClosed, bannerClosed, houseAdClosed;
 
     public static ZallalinSDK Instance()
     {
