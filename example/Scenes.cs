@@ -296,6 +296,7 @@ public static class Scenes
         rule.minimap = New<MiniMap>("MiniMap", Panel("OilMap", busInfo, true).transform);
         rule.missionarrow = New<MissionArrow>("MissionArrow");
         rule.screenShootButton = New<Button>("ScreenshotButton", canvas);
+        rule.cameraListShoot = new Camera[0];
 
         CarControlUI controls = New<CarControlUI>("Controls", canvas);
         controls.ctrls = Objs(controls.transform, "Steering", "Buttons", "Tilt");

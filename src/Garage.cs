@@ -20,6 +20,7 @@ public class Garage : MonoBehaviour
 
     void Awake()
     {
+        TimeManager.scale = 1;
         cars.Clear();
         List<string> keys = Main.Sington().GetKeysBySchema("Car");
         for (int i = 0; i < keys.Count; i++)
