@@ -301,8 +301,8 @@ public static class Scenes
         CarControlUI controls = New<CarControlUI>("Controls", canvas);
         controls.ctrls = Objs(controls.transform, "Steering", "Buttons", "Tilt");
         FreeModeUI modeUI = New<FreeModeUI>("FreeModeUI", canvas);
-        modeUI.freeModeUI = new[] { ui.bestTime.gameObject, ui.timeImageGame.gameObject };
-        modeUI.xModeUI = new[] { ui.bestTime.gameObject, ui.goodText.gameObject };
+        modeUI.freeModeUI = new[] { ui.bestTime.gameObject, ui.timeImageGame.gameObject, ui.goodText.gameObject };
+        modeUI.xModeUI = modeUI.freeModeUI;
         modeUI.nomalModeUI = new[] { Obj("ExitButton", canvas), Obj("NavigationButtons", canvas) };
 
         XModeManager xmode = New<XModeManager>("XMode", null, false);

@@ -296,6 +296,7 @@ namespace UnityEngine
         {
             if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
             if (type.IsInstanceOfType(value)) return value;
+            if (value is string name && type == typeof(GameObject)) return GameObject.Find(name);
             return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
