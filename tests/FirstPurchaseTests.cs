@@ -5,13 +5,6 @@ using Xunit;
 
 public class FirstPurchaseTests
 {
-    static void OpenGarage()
-    {
-        Play.Start();
-        PlayerPrefs.SetInt("FristTime", 1);
-        Play.Do("Cover OnPlayer", "wait 1");
-    }
-
     static string[] ShownOffers()
     {
         Transform items = Play.Find("FirstPurchaseItems").transform;
@@ -22,7 +15,7 @@ public class FirstPurchaseTests
     [Fact]
     public void OffersComeInListOrderAPageAtATimeAndAnUnpaidPurchaseGivesNothing()
     {
-        OpenGarage();
+        Play.OpenGarage();
         Assert.Equal(new[] { "CashPackSmall", "UnlockCar1", "CashPackBig", "RemoveAds" }, ShownOffers());
         Assert.False(Play.Get<Button>("LeftButton").interactable);
         Assert.True(Play.Get<Button>("RightButton").interactable);
@@ -46,7 +39,7 @@ public class FirstPurchaseTests
     [Fact]
     public void PaidCashPackAddsTheCashAndEndsTheOffer()
     {
-        OpenGarage();
+        Play.OpenGarage();
         ZallalinSDK.Instance().billingPaysForTest = true;
         Play.Do("CashPackBig OnBuy", "wait 1");
         Assert.Equal(21000, Play.User.money);
@@ -57,7 +50,7 @@ public class FirstPurchaseTests
     [Fact]
     public void PaidVehicleUnlocksTheCarInTheCarousel()
     {
-        OpenGarage();
+        Play.OpenGarage();
         Assert.True(Play.Child("BuyCarScroller", "Cell_1_1/Lock").activeSelf);
         ZallalinSDK.Instance().billingPaysForTest = true;
         Play.Do("UnlockCar1 OnBuy");
@@ -69,7 +62,7 @@ public class FirstPurchaseTests
     [Fact]
     public void PaidRemoveAdsClosesTheAds()
     {
-        OpenGarage();
+        Play.OpenGarage();
         ZallalinSDK.Instance().billingPaysForTest = true;
         Play.Do("RemoveAds OnBuy");
         Assert.True(ZallalinSDK.Instance().interstitialClosed);

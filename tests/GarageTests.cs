@@ -4,20 +4,12 @@ using Xunit;
 
 public class GarageTests
 {
-    static void OpenGarage()
-    {
-        Play.Start();
-        PlayerPrefs.SetInt("FristTime", 1);
-        Play.Do("Cover OnPlayer", "wait 1");
-        Assert.Equal("Garage", Application.loadedLevelName);
-    }
-
     static GDEItemData Data(string cell) { return Play.Get<CarItemsView>(cell)._data; }
 
     [Fact]
     public void CarCarouselShowsEveryCarWithItsMarksAndPickingOneReloadsItsItems()
     {
-        OpenGarage();
+        Play.OpenGarage();
         for (int car = 0; car < 4; car++)
         {
             GameObject cell = Play.Find("BuyCarScroller/Cell_" + car + "_" + car);
@@ -38,7 +30,7 @@ public class GarageTests
     [Fact]
     public void PickingAnUnlockedCarMakesItTheUsersCar()
     {
-        OpenGarage();
+        Play.OpenGarage();
         Play.Get<Garage>("Garage").cars[1].isunlcok = true;
         Play.Do("BuyCarScroller/Cell_1_1 OnClick", "wait 0.5");
         Assert.Equal(1, Play.User.nowcar);
@@ -47,7 +39,7 @@ public class GarageTests
     [Fact]
     public void BuyingAPaintWithEnoughMoneyUnlocksItTakesThePriceAndShowsItOnTheCar()
     {
-        OpenGarage();
+        Play.OpenGarage();
         Play.Do("PaintScroller/Cell_1_1 OnClick");
         Assert.Equal("Do you wanna unlock this paint?", Play.Text("UnlockMessage"));
         Assert.Equal("500", Play.Text("UnlockPrice"));
@@ -63,7 +55,7 @@ public class GarageTests
     [Fact]
     public void TooLittleMoneyLeadsToTheShopAndTooLittleGoldSaysSo()
     {
-        OpenGarage();
+        Play.OpenGarage();
         Play.Do("PaintScroller/Cell_2_2 OnClick", "WatchAdToUnlockItem Buy");
         Assert.StartsWith("Not enough cash!", Play.Text("InfoMessage"));
         Assert.False(Data("PaintScroller/Cell_2_2").isunlcok);
@@ -84,7 +76,7 @@ public class GarageTests
     [Fact]
     public void ImagesAreBoughtWithGoldAndARewardAdUnlocksForFree()
     {
-        OpenGarage();
+        Play.OpenGarage();
         Play.User.gold = 60;
         Play.Do("ImageScroller/Cell_1_1 OnClick", "WatchAdToUnlockItem Buy");
         Assert.True(Data("ImageScroller/Cell_1_1").isunlcok);
@@ -101,7 +93,7 @@ public class GarageTests
     [Fact]
     public void PlayStartsTheLevelWithTheUsersBus()
     {
-        OpenGarage();
+        Play.OpenGarage();
         Play.Do("Garage OnPlay", "wait 1");
         Assert.Equal("ingame", Application.loadedLevelName);
         Assert.NotNull(Play.Find("Bus(Clone)"));

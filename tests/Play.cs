@@ -37,12 +37,20 @@ public static class Play
 
     public static GameDataEditor.GDEUserData User { get { return Main.Sington().GetUserData(); } }
 
-    /// <summary>From the cover to the level now chosen, in career mode.</summary>
-    public static void StartLevel(int level)
+    /// <summary>From the cover to the garage, as on every play after the first.</summary>
+    public static void OpenGarage()
     {
         Start();
-        Main.Sington().GetUserData().nowlevel = level;
         PlayerPrefs.SetInt("FristTime", 1);
-        Do("Cover OnPlayer", "wait 1", "Garage OnPlay", "wait 1");
+        Do("Cover OnPlayer", "wait 1");
+        Assert.Equal("Garage", Application.loadedLevelName);
+    }
+
+    /// <summary>From the garage to the level now chosen, in career mode.</summary>
+    public static void StartLevel(int level)
+    {
+        OpenGarage();
+        Main.Sington().GetUserData().nowlevel = level;
+        Do("Garage OnPlay", "wait 1");
     }
 }
