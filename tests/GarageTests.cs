@@ -50,6 +50,9 @@ public class GarageTests
         Assert.False(Play.Child("PaintScroller", "Cell_1_1/Lock").activeSelf);
         Assert.Equal(Data("PaintScroller/Cell_1_1").paintcolor.r, Play.Get<Renderer>("CarBody").material.color.r);
         Assert.Null(Play.Find("WatchAdToUnlockItem"));
+
+        Play.Do("PaintScroller/Cell_3_0 OnClick_Jump", "wait 0.5");
+        Assert.Equal(1, Play.Get<Renderer>("CarBody").material.color.r);
     }
 
     [Fact]
