@@ -8,7 +8,7 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Restart }
     public enum Ease { Linear, OutQuad }
 
     public class Tween
@@ -117,7 +117,6 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T tween, int loops, LoopType loopType) where T : Tween { tween.loops = loops; return tween; }
         public static T SetEase<T>(this T tween, Ease ease) where T : Tween { tween.ease = ease; return tween; }
         public static T SetUpdate<T>(this T tween, bool isIndependentUpdate) where T : Tween { tween.unscaled = isIndependentUpdate; return tween; }
-        public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween { tween.onComplete = action; return tween; }
     }
 
     public static class ShortcutExtensions
