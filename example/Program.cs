@@ -9,6 +9,9 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    /// <summary>The store's callbacks and the rewards only a paid purchase hands out: no typed command forges them.</summary>
+    static readonly string[] storeOnly = { "BuySucceeded", "OnRewardAdCompleted", "UnlockXMode", "OnXModeEnter", "FistPurchase", "CashReward", "CarReward", "RemoveAdReward" };
+
     public static void Main()
     {
         Start();
@@ -51,7 +54,12 @@ public static class Program
         {
             GameObject target = GameObject.Find(words[0]);
             if (target == null) Console.WriteLine("no active object " + words[0]);
-            else target.SendMessage(words[1], words.Length > 2 ? Argument(words[2]) : null);
+            else if (storeOnly.Contains(words[1])) Console.WriteLine("only the store calls " + words[1]);
+            else
+            {
+                try { target.SendMessage(words[1], words.Length > 2 ? Argument(words[2]) : null); }
+                catch (Exception e) { Console.WriteLine(e.Message); }
+            }
         }
         else Console.WriteLine("commands: wait S | look | post NAME | OBJECT METHOD [ARG]");
         Engine.Step(1f / 30);

@@ -1,6 +1,7 @@
 // The host's scenes and prefabs: Unity scenes are not written, so this builds the objects each scene or
 // prefab would hold, with the fields the scripts read filled in. Names are what the commands type.
 using System.Collections.Generic;
+using System.Linq;
 using EnhancedUI.EnhancedScroller;
 using FluffyUnderware.Curvy;
 using UnityEngine;
@@ -281,9 +282,9 @@ public static class Scenes
         ui.unloadButton = New<Button>("UnloadButton", canvas, false);
         ui.restartButton = New<Button>("RestartButton", canvas);
         ui.restartButtonOutSide = New<Button>("RestartButtonOutSide", canvas);
-        ui.hideUI = new[] { hud.gameObject };
         Panel("FreeModeTip", canvas);
-        Panel("UnloadTrailer", canvas);
+        ui.hideUI = new[] { Label("UnloadInfo", Panel("UnloadTrailer", canvas).transform, "Unload the trailer here").gameObject };
+        ui.hideUI[0].SetActive(false);
         Panel("ChangeTrailer", canvas);
         Transform xResult = Panel("XModeResult", canvas).transform;
         ui.factoryUIName = Label("Factory", xResult);
@@ -325,12 +326,13 @@ public static class Scenes
         gift.firstRewardAction.action.AddListener(() => demo.AddMoney(5000));
         demo.FlyRewardsAciton = gift;
         demo.moneySoundEffect = demo.oilSoundEffect = "Buy";
-        demo.moneyRewardText = Label("MoneyReward", (demo.moneyRewarAnim = New<GetRewardAnim>("MoneyRewardAnim", canvas)).transform);
-        demo.oilText = Label("OilReward", (demo.oilRewardAnim = New<GetRewardAnim>("OilRewardAnim", canvas)).transform);
+        demo.moneyRewardText = Label("MoneyReward", (demo.moneyRewarAnim = New<GetRewardAnim>("MoneyRewardAnim", canvas, false)).transform);
+        demo.oilText = Label("OilReward", (demo.oilRewardAnim = New<GetRewardAnim>("OilRewardAnim", canvas, false)).transform);
         WatchAdWitchTwoStates_FlyReward adButton = New<WatchAdWitchTwoStates_FlyReward>("GiftAdButton", canvas);
         adButton.availableObject = Label("AdAvailable", adButton.transform, "Watch a video for a gift").gameObject;
         adButton.noAvailableObject = Label("AdUnavailable", adButton.transform, "No video now").gameObject;
         adButton.OnReward.AddListener(gift.InvokeRandomAction);
+        modeUI.nomalModeUI = modeUI.nomalModeUI.Concat(new[] { gift.gameObject, adButton.gameObject }).ToArray();
     }
 
     static void Roads()

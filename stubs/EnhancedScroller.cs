@@ -1,6 +1,7 @@
 // Stand-in for EnhancedScroller (EnhancedUI), the scroller asset; its cell view is in src/. The scroller
-// shows a window of visibleCells cells from its scroll position, asks its delegate for the count and the cell
-// views, recycles the cells that leave the window, and jumps to a data index. Not the asset's code.
+// shows a window of visibleCells cells from its scroll position, wrapping round the end of the data as the
+// looping carousel does; it asks its delegate for the count and the cell views, recycles the cells that
+// leave the window, and jumps to a data index. Not the asset's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,12 +56,12 @@ namespace EnhancedUI.EnhancedScroller
             }
             activeCells.Clear();
             int count = NumberOfCells;
-            scrollIndex = Mathf.Clamp(scrollIndex, 0, Mathf.Max(0, count - visibleCells));
-            for (int i = scrollIndex; i < Math.Min(count, scrollIndex + visibleCells); i++)
+            if (count > 0) scrollIndex = (scrollIndex % count + count) % count;
+            for (int i = 0; i < Math.Min(count, visibleCells); i++)
             {
-                EnhancedScrollerCellView cell = Delegate.GetCellView(this, i, i - scrollIndex);
-                cell.dataIndex = i;
-                cell.cellIndex = i - scrollIndex;
+                EnhancedScrollerCellView cell = Delegate.GetCellView(this, (scrollIndex + i) % count, i);
+                cell.dataIndex = (scrollIndex + i) % count;
+                cell.cellIndex = i;
                 activeCells.Add(cell);
             }
         }

@@ -72,7 +72,7 @@ public class CoverTests
         Assert.Equal("Cover", Application.loadedLevelName);
         Assert.True(Play.Shown("FreeModePrice"));
 
-        Play.Do("FreeModePopPanel OnRealMoneyBuy", "Cover OnrealMoneyBy", "XModePopPanel OnRealMoneyBuy");
+        Play.Do("FreeModePopPanel OnRealMoneyBuy", "Cover OnrealMoneyBy", "XModePopPanel OnRealMoneyBuy", "Cover BuySucceeded", "Cover UnlockXMode");
         Assert.False(ModeInfo.GetSington().UnlockFreeMode());
         Assert.False(ModeInfo.GetSington().UnlockXMode());
         Assert.True(Play.Child("CoverPanel", "FreeModeLock").activeSelf);

@@ -25,6 +25,10 @@ public class GarageTests
         Assert.Equal("Car2Paint1", Data("PaintScroller/Cell_1_1").Key);
         Assert.Equal("Car2Wheel1", Data("WheelScroller/Cell_1_1").Key);
         Assert.Equal("Car2Image1", Data("ImageScroller/Cell_1_1").Key);
+
+        Play.Do("BuyCarScroller/Cell_0_0 OnClick", "wait 0.5");
+        Assert.Equal(2, Play.Get<BuyCarItemView>("BuyCarScroller/Cell_0_0").cellIndex);
+        Assert.Equal(0, Play.Get<Garage>("Garage").nowCar);
     }
 
     [Fact]

@@ -11,6 +11,7 @@ public class LevelTests
         Play.StartLevel(1);
         Assert.NotNull(Play.Find("Level1(Clone)"));
         Assert.NotNull(Play.Find("Bus(Clone)"));
+        Assert.Null(Play.Find("GiftAdButton"));
         Assert.Equal("00:48", Play.Text("BestTime"));
         Play.Do("wait 2");
         Assert.True(Rule.time < 94 && Rule.time > 91);
@@ -87,12 +88,8 @@ public class LevelTests
     public void LosingAllTheGoodsShowsTheFailPanel()
     {
         Play.StartLevel(1);
-        GoodTriger goods = Play.Get<GoodTriger>("GoodTriger");
         Assert.Equal("3/3", Play.Text("Goods"));
-        foreach (GameObject good in goods.goods)
-        {
-            goods.SendMessage("OnTriggerExit", good.GetComponent<Collider>());
-        }
+        Play.Do("GoodTriger OnTriggerExit Good1", "GoodTriger OnTriggerExit Nothing", "GoodTriger OnTriggerExit Good2", "GoodTriger OnTriggerExit Good3");
         Assert.Equal("0/3", Play.Text("Goods"));
         Play.Do("wait 2");
         Assert.Equal("All the goods lost!", Play.Text("Info"));

@@ -97,6 +97,7 @@ public class ModeTests
         Assert.Null(Play.Find("Goods"));
         Play.Do("CarParkUICtrl ToggleUnLoader true");
         Assert.NotNull(Play.Find("UnloadButton"));
+        Assert.NotNull(Play.Find("UnloadInfo"));
         Play.Do("CarParkGameRule UnloadTraillerAction", "wait 1");
         Assert.Equal("Factory", Play.Text("Factory"));
         Assert.Equal("500", Play.Text("Reward"));
@@ -105,6 +106,8 @@ public class ModeTests
         Play.Do("CarParkUICtrl CloseRewardpanel", "CarParkUICtrl SetUnloadHide");
         Assert.Equal(1500, Play.User.money);
         Assert.False(Play.Shown("Reward"));
+        Assert.Null(Play.Find("UnloadInfo"));
+        Assert.NotNull(Play.Find("GameTime"));
 
         Play.Do("CarParkGameRule OnExit", "wait 1");
         Assert.Equal("1", Play.Text("TrailerBonus"));

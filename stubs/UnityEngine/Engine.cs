@@ -296,7 +296,12 @@ namespace UnityEngine
         {
             if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
             if (type.IsInstanceOfType(value)) return value;
-            if (value is string name && type == typeof(GameObject)) return GameObject.Find(name);
+            if (value is string name && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            {
+                GameObject found = GameObject.Find(name);
+                if (found == null) throw new ArgumentException("no active object " + name);
+                return type == typeof(GameObject) ? found : found.components.FirstOrDefault(type.IsInstanceOfType);
+            }
             return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
