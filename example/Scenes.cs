@@ -165,6 +165,7 @@ public static class Scenes
         control.purchaseFill.itemParent = control.selectType1.transform;
         control.purchaseFill.pageSelect = control.selectType1;
         New<FirstPurchaseCheckButton>("FirstPurchaseButton", canvas);
+        OilPanel(canvas);
     }
 
     static GameObject CarCell()
@@ -290,8 +291,6 @@ public static class Scenes
         ui.factoryUIName = Label("Factory", xResult);
         ui.distanceUI = Label("Distance", xResult);
         ui.rewardUI = Label("Reward", xResult);
-        rule.unloadTraillerAction.AddListener(() =>
-            ui.ShowXModeResult("Factory", 12, XModeManager.instance.loaderReward, rule.GetXModeReward));
 
         Transform busInfo = Panel("BusInfoShow", canvas, true).transform;
         rule.minimap = New<MiniMap>("MiniMap", Panel("OilMap", busInfo, true).transform);
@@ -309,16 +308,12 @@ public static class Scenes
         XModeManager xmode = New<XModeManager>("XMode", null, false);
         xmode.enterPosition = Obj("XModeEntry", xmode.transform).transform;
         xmode.enterPosition.position = new Vector3(40, 0, 0);
+        xmode.factory = Obj("Sawmill", xmode.transform).transform;
+        xmode.factory.position = new Vector3(49, 0, 12);
         rule.xmode = xmode;
+        rule.unloadTraillerAction.AddListener(xmode.ShowUnloadResult);
 
-        OiShowlPanel oil = New<OiShowlPanel>("OilPanel", busInfo);
-        oil.pesentText = Label("OilPercent", oil.transform);
-        oil.pesentImage = New<Image>("OilGauge", oil.transform);
-        oil.remainText = Label("OilTime", oil.transform);
-        oil.realMoneyBuy_OilFlag = New<Image>("OilBoughtFlag", oil.transform);
-        oil.button = Obj("BuyOilButton", oil.transform);
-        oil.warningFlag = Obj("OilWarning", oil.transform, false);
-        oil.warningSoundName = "OilWarning";
+        OilPanel(busInfo);
 
         FlyRewards gift = New<FlyRewards>("Gift", canvas);
         gift.firstRewardAction = new FlyRewards.ActionConfigure(null, 1);
@@ -333,6 +328,19 @@ public static class Scenes
         adButton.noAvailableObject = Label("AdUnavailable", adButton.transform, "No video now").gameObject;
         adButton.OnReward.AddListener(gift.InvokeRandomAction);
         modeUI.nomalModeUI = modeUI.nomalModeUI.Concat(new[] { gift.gameObject, adButton.gameObject }).ToArray();
+    }
+
+    /// <summary>The oil gauge; it hides itself outside free and X mode.</summary>
+    static void OilPanel(Transform parent)
+    {
+        OiShowlPanel oil = New<OiShowlPanel>("OilPanel", parent);
+        oil.pesentText = Label("OilPercent", oil.transform);
+        oil.pesentImage = New<Image>("OilGauge", oil.transform);
+        oil.remainText = Label("OilTime", oil.transform);
+        oil.realMoneyBuy_OilFlag = New<Image>("OilBoughtFlag", oil.transform);
+        oil.button = Obj("BuyOilButton", oil.transform);
+        oil.warningFlag = Obj("OilWarning", oil.transform, false);
+        oil.warningSoundName = "OilWarning";
     }
 
     static void Roads()
@@ -403,7 +411,7 @@ public static class Scenes
     static GameObject OilCanvas()
     {
         OilAddCanvas canvas = New<OilAddCanvas>("OilAddCanvas");
-        Label("OilOffer", canvas.transform, "Get more oil");
+        Label("OilOffer", canvas.transform, "Get more oil: watch a video for 30% or fill the tank");
         return canvas.gameObject;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using GameDataEditor;
 using UnityEngine;
@@ -33,12 +34,15 @@ public class Garage : MonoBehaviour
         nowCar = Main.Sington().GetUserData().nowcar;
     }
 
-    void Start()
+    IEnumerator Start()
     {
         NotificationCenter.DefaultCenter.AddObserver(this, "ChangeColor");
         NotificationCenter.DefaultCenter.AddObserver(this, "ChangeWheel");
         NotificationCenter.DefaultCenter.AddObserver(this, "ChangeImage");
         NotificationCenter.DefaultCenter.AddObserver(this, "FreashPage");
+        // the car carousel loads its cells in its own Start: open it on the user's car after that
+        yield return null;
+        buyCarControl.JumpTo(nowCar);
     }
 
     public void BuyCarDragEnd(int number)

@@ -22,6 +22,10 @@ public class MiniMapPoint : MonoBehaviour
         {
             return;
         }
+        if (inMiniMapUI != null)
+        {
+            Destroy(inMiniMapUI);
+        }
         inMiniMapUI = MiniMap.single.AddMark("MapPoint_" + name, transform.position);
         MiniMap.single.points.Add(this);
     }

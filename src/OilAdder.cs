@@ -1,13 +1,14 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>The oil tank: refills a share every interval while outside a level.</summary>
+/// <summary>The oil tank: used while driving a free- or X-mode level, refills a share every interval outside a level.</summary>
 public class OilAdder : MonoBehaviour
 {
     private static OilAdder sington;
     public float maxOil = 100;
     public float addOilNumber = 10;
     public float addOilInterval = 300;
+    public float useOilPerSecond = 0.2f;
     public float remainAddoilTime;
     public string realMoneyBuy_Oil = "realMoneyBuy_Oil";
 
@@ -30,6 +31,10 @@ public class OilAdder : MonoBehaviour
 
     void Update()
     {
+        if (!CanUpdateOil() && (ModeInfo.GetSington().IsInFreeMode() || ModeInfo.GetSington().IsInXMode()) && !OilAddCanvas.isForEverOil())
+        {
+            Main.Sington().GetUserData().gameOil = Mathf.Max(0, Main.Sington().GetUserData().gameOil - useOilPerSecond * Time.deltaTime);
+        }
         if (!CanUpdateOil() || Main.Sington().GetUserData().gameOil >= maxOil)
         {
             return;

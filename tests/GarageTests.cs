@@ -10,9 +10,11 @@ public class GarageTests
     public void CarCarouselShowsEveryCarWithItsMarksAndPickingOneReloadsItsItems()
     {
         Play.OpenGarage();
+        Assert.Equal(2, Play.Get<BuyCarItemView>("BuyCarScroller/Cell_0_0").cellIndex);
+        string[] cells = { "Cell_0_0", "Cell_1_1", "Cell_2_2", "Cell_11_3" };
         for (int car = 0; car < 4; car++)
         {
-            GameObject cell = Play.Find("BuyCarScroller/Cell_" + car + "_" + car);
+            GameObject cell = Play.Find("BuyCarScroller/" + cells[car]);
             Assert.Equal(car != 0, cell.transform.Find("Lock").gameObject.activeSelf);
             Assert.Equal(car == 2, cell.transform.Find("Gift").gameObject.activeSelf);
             Assert.Equal(car == 3, cell.transform.Find("Gold").gameObject.activeSelf);

@@ -69,6 +69,10 @@ public class ModeTests
         Assert.Empty(TrafficNavigation.GetInstance().targetNavigationList);
         Assert.All(route.dotItems.Concat(route.straightItems), item => Assert.False(item.activeSelf));
         Assert.Null(Play.Get<MissionArrow>("MissionArrow").missionTarget);
+
+        Play.Do("CarParkGameRule CameraNextChange", "wait 0.1");
+        Transform map = Play.Find("MiniMap").transform;
+        Assert.Equal(5, Enumerable.Range(0, map.childCount).Count(i => map.GetChild(i).name.StartsWith("MapPoint_")));
     }
 
     [Fact]
@@ -99,9 +103,9 @@ public class ModeTests
         Assert.NotNull(Play.Find("UnloadButton"));
         Assert.NotNull(Play.Find("UnloadInfo"));
         Play.Do("CarParkGameRule UnloadTraillerAction", "wait 1");
-        Assert.Equal("Factory", Play.Text("Factory"));
+        Assert.Equal("Sawmill", Play.Text("Factory"));
         Assert.Equal("500", Play.Text("Reward"));
-        Assert.Equal("12KM", Play.Text("Distance"));
+        Assert.Equal("15KM", Play.Text("Distance"));
         Assert.Equal(1000, Play.User.money);
         Play.Do("CarParkUICtrl CloseRewardpanel", "CarParkUICtrl SetUnloadHide");
         Assert.Equal(1500, Play.User.money);

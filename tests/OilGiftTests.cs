@@ -23,7 +23,7 @@ public class OilGiftTests
         Play.Do("wait 0.5");
         Assert.Equal("40%", Play.Text("OilPercent"));
         Assert.Equal("05:00", Play.Text("OilTime"));
-        Assert.Equal(0.4f, Play.Get<UnityEngine.UI.Image>("OilGauge").fillAmount, 3);
+        Assert.Equal(0.4f, Play.Get<UnityEngine.UI.Image>("OilGauge").fillAmount, 2);
         Assert.Null(Play.Find("OilWarning"));
 
         Play.User.gameOil = 5;
@@ -35,9 +35,16 @@ public class OilGiftTests
         Play.Do("OilPanel OnBuyOil", "wait 0.2");
         Assert.NotNull(Play.Find("OilAddCanvas(Clone)"));
         Assert.Equal(0, Time.timeScale);
-        Play.Do("OilAddCanvas(Clone) Close");
+        float oil = Play.User.gameOil;
+        Play.Do("OilAddCanvas(Clone) OnWatchAd", "OilAddCanvas(Clone) OnRealMoneyBuy");
+        Assert.Equal(oil + 30, Play.User.gameOil, 3);
+        ZallalinSDK.Instance().billingPaysForTest = true;
+        Play.Do("OilAddCanvas(Clone) OnRealMoneyBuy");
+        Assert.Equal(100, Play.User.gameOil);
+        Play.Do("OilAddCanvas(Clone) Close", "wait 0.5");
         Assert.Null(Play.Find("OilAddCanvas(Clone)"));
         Assert.Equal(1, Time.timeScale);
+        Assert.True(Play.Get<UnityEngine.UI.Image>("OilBoughtFlag").enabled);
     }
 
     [Fact]
@@ -55,15 +62,26 @@ public class OilGiftTests
     }
 
     [Fact]
-    public void TheTankRefillsOutsideALevel()
+    public void ALevelUsesOilWhileTimeRunsAndTheTankRefillsAfterIt()
     {
-        Play.Start();
+        ModeTests.EnterFreeMode();
         Play.User.gameOil = 50;
+        Play.Do("wait 5");
+        Assert.Equal(49, Play.User.gameOil, 3);
+        Play.Do("CarParkGameRule ShowPause", "wait 1");
+        Assert.Equal(49, Play.User.gameOil, 1);
+        Play.User.gameOil = 0.1f;
+        Play.Do("CarParkGameRule HidePause", "wait 1");
+        Assert.Equal(0, Play.User.gameOil);
+
+        Play.User.gameOil = 50;
+        Play.Do("CarParkGameRule OnLevelSelect", "wait 1");
         OilAdder adder = OilAdder.GetSington();
         adder.remainAddoilTime = 1;
-        Play.Do("wait 1.1");
+        Play.Do("wait 1.5");
         Assert.Equal(60, Play.User.gameOil, 3);
         Assert.True(adder.remainAddoilTime > 299);
+        Assert.Equal("60%", Play.Text("OilPercent"));
         adder.WatchADsdPlayerLife(60);
         Assert.Equal(100, Play.User.gameOil);
     }
@@ -81,7 +99,7 @@ public class OilGiftTests
         Play.User.gameOil = 10;
         Play.Do("Gift InvokeRandomAction", "wait 1.5");
         int gained = Play.User.money - 6000;
-        Assert.True(gained == 2000 || gained == 4000 || gained == 6000 || Play.User.gameOil == 70 || Play.User.gameOil == 100);
+        Assert.True(gained == 2000 || gained == 4000 || gained == 6000 || Play.User.gameOil > 69);
         Assert.NotEqual(5000, gained);
     }
 
