@@ -338,6 +338,8 @@ public static class Scenes
         oil.pesentImage = New<Image>("OilGauge", oil.transform);
         oil.remainText = Label("OilTime", oil.transform);
         oil.realMoneyBuy_OilFlag = New<Image>("OilBoughtFlag", oil.transform);
+        oil.imageForever = New<Image>("OilForever", oil.transform);
+        oil.imageForever.enabled = false;
         oil.button = Obj("BuyOilButton", oil.transform);
         oil.warningFlag = Obj("OilWarning", oil.transform, false);
         oil.warningSoundName = "OilWarning";

@@ -120,7 +120,7 @@ public class OiShowlPanel : MonoBehaviour
                 }
                 if (imageForever)
                 {
-                    imageForever.enabled = false;
+                    imageForever.enabled = true;
                     pesentText.enabled = false;
                 }
                 // real money flag

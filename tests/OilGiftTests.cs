@@ -48,6 +48,16 @@ public class OilGiftTests
     }
 
     [Fact]
+    public void EndlessOilShowsTheInfinityImageInsteadOfThePercent()
+    {
+        ModeTests.EnterFreeMode();
+        PlayerPrefs.SetInt("ForEverOil", 1);
+        Play.Do("CarParkGameRule OnReset", "wait 1");
+        Assert.True(Play.Get<UnityEngine.UI.Image>("OilForever").enabled);
+        Assert.False(Play.Get<UnityEngine.UI.Text>("OilPercent").enabled);
+    }
+
+    [Fact]
     public void TheWarningComesBelowTheLimitOnlyWhileDriving()
     {
         ModeTests.EnterFreeMode();
