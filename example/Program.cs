@@ -38,7 +38,8 @@ public static class Program
         if (words.Length == 0) return;
         if (words[0] == "wait" && words.Length > 1)
         {
-            Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+            if (float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Engine.Run(seconds);
+            else Console.WriteLine("wait takes seconds, not " + words[1]);
             return;
         }
         if (words[0] == "look")

@@ -89,7 +89,7 @@ public class LevelTests
     {
         Play.StartLevel(1);
         Assert.Equal("3/3", Play.Text("Goods"));
-        Play.Do("GoodTriger OnTriggerExit Good1", "GoodTriger OnTriggerExit Nothing", "GoodTriger OnTriggerExit Good2", "GoodTriger OnTriggerExit Good3");
+        Play.Do("GoodTriger OnTriggerExit Good1", "GoodTriger OnTriggerExit Nothing", "wait soon", "GoodTriger OnTriggerExit Good2", "GoodTriger OnTriggerExit Good3");
         Assert.Equal("0/3", Play.Text("Goods"));
         Play.Do("wait 2");
         Assert.Equal("All the goods lost!", Play.Text("Info"));
