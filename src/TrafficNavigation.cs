@@ -78,6 +78,7 @@ public class TrafficNavigation : MonoBehaviour
             {
                 GameObject straight = map.AddMark("RouteStraight", (route[i - 1] + route[i]) / 2);
                 straight.transform.localScale = new Vector3(Vector3.Distance(route[i - 1], route[i]) * map.scale, 1, 1);
+                straight.transform.localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(route[i].z - route[i - 1].z, route[i].x - route[i - 1].x) * Mathf.Rad2Deg);
                 navigation.mapNavigation.straightItems.Add(straight);
             }
         }

@@ -58,6 +58,11 @@ public class ModeTests
         Assert.True(route.dotItems.Count >= 4);
         Assert.Equal(route.dotItems.Count - 1, route.straightItems.Count);
         Assert.All(route.dotItems, dot => Assert.Equal("MiniMap", dot.transform.parent.name));
+        for (int i = 1; i < route.dotItems.Count; i++)
+        {
+            Vector3 leg = route.dotItems[i].transform.localPosition - route.dotItems[i - 1].transform.localPosition;
+            if (leg.magnitude > 0.01f) Assert.True(Vector3.Distance(leg.normalized, route.straightItems[i - 1].transform.localRotation * new Vector3(1, 0, 0)) < 0.01f);
+        }
         Assert.Equal(target, Play.Get<MissionArrow>("MissionArrow").missionTarget);
 
         Play.Do("CarParkGameRule CameraNextChange");
