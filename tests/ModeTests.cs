@@ -6,12 +6,6 @@ public class ModeTests
 {
     static CarParkGameRule Rule { get { return CarParkGameRule.single; } }
 
-    public static void EnterFreeMode()
-    {
-        Play.Start();
-        Play.Do("Cover OnWatchAdUnlockMode", "Cover OnFreeMode", "wait 1", "Garage OnPlay", "wait 1");
-    }
-
     static void EnterXMode()
     {
         Play.Start();
@@ -27,7 +21,7 @@ public class ModeTests
     [Fact]
     public void FreeModeCountsUpPaysRewardNodesAndShowsTheResult()
     {
-        EnterFreeMode();
+        Play.EnterFreeMode();
         Assert.NotNull(Play.Find("FreeMode(Clone)"));
         Assert.Equal(5, Play.Get<FreeModeRandomPoint>("FreeMode(Clone)").usingPoins.Count(p => p.activeSelf));
         Assert.Null(Play.Find("BestTime"));
@@ -51,7 +45,7 @@ public class ModeTests
     [Fact]
     public void NavigationDrawsTheRouteOnTheMapInUseAndClearsIt()
     {
-        EnterFreeMode();
+        Play.EnterFreeMode();
         GameObject target = ActivePoint();
         Play.Do("CarParkGameRule Addnavigation " + target.name);
         TrafficNavigation.MapNavigation route = TrafficNavigation.GetInstance().targetNavigationList.Single().mapNavigation;
@@ -83,7 +77,7 @@ public class ModeTests
     [Fact]
     public void BackToTheRoadPutsTheBusOnTheNearestRoadPoint()
     {
-        EnterFreeMode();
+        Play.EnterFreeMode();
         Rule.userCar.transform.position = new Vector3(10, 3, 50);
         Play.Do("CarParkGameRule GetNearstPoint");
         Assert.Equal(new Vector3(0, 0.5f, 50), Rule.userCar.transform.position);

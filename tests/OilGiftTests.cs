@@ -18,7 +18,7 @@ public class OilGiftTests
     [Fact]
     public void OilGaugeShowsPercentAndRefillTimeWarnsWhenLowAndBuyOilPausesUntilClosed()
     {
-        ModeTests.EnterFreeMode();
+        Play.EnterFreeMode();
         Play.User.gameOil = 40;
         Play.Do("wait 0.5");
         Assert.Equal("40%", Play.Text("OilPercent"));
@@ -50,7 +50,7 @@ public class OilGiftTests
     [Fact]
     public void EndlessOilShowsTheInfinityImageInsteadOfThePercent()
     {
-        ModeTests.EnterFreeMode();
+        Play.EnterFreeMode();
         PlayerPrefs.SetInt("ForEverOil", 1);
         Play.Do("CarParkGameRule OnReset", "wait 1");
         Assert.True(Play.Get<UnityEngine.UI.Image>("OilForever").enabled);
@@ -60,7 +60,7 @@ public class OilGiftTests
     [Fact]
     public void TheWarningComesBelowTheLimitOnlyWhileDriving()
     {
-        ModeTests.EnterFreeMode();
+        Play.EnterFreeMode();
         OiShowlPanel panel = Play.Get<OiShowlPanel>("OilPanel");
         Play.User.gameOil = 6;
         Assert.False(panel.CheckWarningFlag());
@@ -74,7 +74,7 @@ public class OilGiftTests
     [Fact]
     public void ALevelUsesOilWhileTimeRunsAndTheTankRefillsAfterIt()
     {
-        ModeTests.EnterFreeMode();
+        Play.EnterFreeMode();
         Play.User.gameOil = 50;
         Play.Do("wait 5");
         Assert.Equal(49, Play.User.gameOil, 3);
@@ -99,7 +99,7 @@ public class OilGiftTests
     [Fact]
     public void GiftGivesTheFirstTimeRewardOnceThenAWeightedReward()
     {
-        ModeTests.EnterFreeMode();
+        Play.EnterFreeMode();
         Play.Do("Gift InvokeRandomAction");
         Assert.Equal("+5000", Play.Text("MoneyReward"));
         Play.Do("wait 1.5");
@@ -116,7 +116,7 @@ public class OilGiftTests
     [Fact]
     public void EachDrawFallsInItsOwnWeightBand()
     {
-        ModeTests.EnterFreeMode();
+        Play.EnterFreeMode();
         FlyRewards gift = Play.Get<FlyRewards>("Gift");
         Assert.Equal(new[] { 0f, 0.25f, 0.65f, 0.8f, 0.95f }, gift.actionRateList.ConvertAll(band => (float)Math.Round(band.x, 3)));
         bool[] hit = new bool[5];
@@ -135,7 +135,7 @@ public class OilGiftTests
     [Fact]
     public void RewardAdButtonShowsItsStateAndWatchingGivesTheReward()
     {
-        ModeTests.EnterFreeMode();
+        Play.EnterFreeMode();
         Assert.NotNull(Play.Find("AdAvailable"));
         Assert.Null(Play.Find("AdUnavailable"));
         Play.Do("GiftAdButton OnClickWatchVideo", "wait 1.5");

@@ -53,4 +53,11 @@ public static class Play
         Main.Sington().GetUserData().nowlevel = level;
         Do("Garage OnPlay", "wait 1");
     }
+
+    /// <summary>From the cover to a free-mode level, the mode unlocked by a reward ad.</summary>
+    public static void EnterFreeMode()
+    {
+        Start();
+        Do("Cover OnWatchAdUnlockMode", "Cover OnFreeMode", "wait 1", "Garage OnPlay", "wait 1");
+    }
 }
